@@ -63,9 +63,7 @@ public class Klass_Obshih_Peremennih : MonoBehaviour
             level_max = PlayerPrefs.GetInt("level_max");
         } else
         {
-            // This writes the "level" key, not "level_max", so "level_max" stays unsaved until
-            // Sohranenie_Parametrov runs.
-            PlayerPrefs.SetInt("level", 1);
+            PlayerPrefs.SetInt("level_max", 1);
             level_max = 1;
         }
 

@@ -168,9 +168,8 @@ public class Upravlenie_Samoletom : MonoBehaviour {
 		} else {
 			povorot_Pravo = false;
 		}
-		// The fire key is read only here; the on-screen button flag set by On_Enter_Vistrel is
-		// stored separately.
-		if(Input.GetKey(KeyCode.LeftControl)){
+		// The fire key, or the on-screen button held since On_Enter_Vistrel.
+		if(Input.GetKey(KeyCode.LeftControl) || najata_knopka_vistrel){
 			Vistrel();
 		}
 	}
