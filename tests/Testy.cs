@@ -109,4 +109,88 @@ public class Testy
         Assert.Contains("text text_Kolich_Popitok: 0\n", ekran);
         Assert.False(PlayerPrefs.HasKey("level"));
     }
+
+    [Fact]
+    public void Toplivo_konchaetsya()
+    {
+        var obsh = Uroven();
+        var fuel = obsh.fuel;
+        Assert.Contains($"slider slider_fuel: {fuel - 3:0.00}\n", Komanda("100"));
+        obsh.fuel = 20;
+        Assert.Contains("sound zvuk_zakanchivaetsa: 1.00", Komanda("1"));
+        obsh.fuel = 30;
+        Assert.DoesNotContain("zvuk_zakanchivaetsa", Komanda("1"));
+        obsh.fuel = 0.02f;
+        Assert.Contains("played: vzriv, vzriv_jeltiy", Komanda("2"));
+        Assert.Null(Samolet);
+        Assert.True(obsh.deystviya_pri_proigrishe_nachalis);
+    }
+
+    [Fact]
+    public void Zapravka()
+    {
+        var obsh = Uroven();
+        obsh.fuel = 99;
+        Vperedi("fuel", 0);
+        Assert.Contains("sound fuel: 1.00", Komanda("10"));
+        Assert.Equal(100f, obsh.fuel);
+        Vperedi("fuel", 0, 10);
+        Assert.DoesNotContain("sound fuel", Komanda("1"));
+        Vperedi("fuel", 0);
+        Komanda("1");
+        Komanda("click OnClick_Pause");
+        Assert.DoesNotContain("sound fuel", Komanda("click OnClick_Pusk"));
+        Vperedi("fuel", 0, 10);
+        Komanda("1");
+        Vperedi("fuel", 0);
+        Komanda("1");
+        obsh.Deystviya_pri_Proigrishe();
+        Assert.DoesNotContain("sound fuel", Komanda("1"));
+    }
+
+    [Fact]
+    public void Pauza()
+    {
+        var obsh = Uroven();
+        obsh.fuel = 20;
+        Komanda("1");
+        foreach (var (pauza, pusk) in new[] { ("1 P", "1 P"), ("click OnClick_Pause", "click OnClick_Pusk") })
+        {
+            Komanda(pauza);
+            var (z, fuel) = (Samolet.position.z, obsh.fuel);
+            var ekran = Komanda("50 UpArrow");
+            Assert.DoesNotContain("sound zvuk_samoleta", ekran);
+            Assert.DoesNotContain("sound zvuk_zakanchivaetsa", ekran);
+            Assert.Equal((z, fuel), (Samolet.position.z, obsh.fuel));
+            ekran = Komanda(pusk);
+            Assert.Contains("sound zvuk_samoleta: 0.64", ekran);
+            Assert.Contains("sound zvuk_zakanchivaetsa: 1.00", ekran);
+        }
+    }
+
+    [Fact]
+    public void Vihod_sohranyaet_progress()
+    {
+        Uroven("kolich_popitok=2", "kolich_ochkov=40", "kolich_samoletov=3");
+        Komanda("50");
+        Komanda("click onClick_Exit_Game");
+        Assert.True(Engine.closed);
+        PlayerPrefs.filePath = "PlayerPrefs.txt";
+        var ekran = Igrok.Zapusk();
+        foreach (var stroka in new[] { "Kolich_Popitok: 3", "Score: 40", "Level: 1", "Level_Max: 1", "Vremya_v_Igre: 1.0" })
+            Assert.Contains("text text_" + stroka, ekran);
+        Assert.Equal(3, PlayerPrefs.GetInt("kolich_samoletov"));
+
+        // Закрытие окна тоже сохраняет; выход во время проигрыша попытку не добавляет.
+        var obsh = Uroven("kolich_popitok=2");
+        obsh.kolich_ochkov = 90;
+        Engine.Quit();
+        PlayerPrefs.filePath = "PlayerPrefs.txt";
+        Assert.Equal((90, 90, 2), (PlayerPrefs.GetInt("kolich_ochkov"), PlayerPrefs.GetInt("kolich_ochkov_max"), PlayerPrefs.GetInt("kolich_popitok")));
+        obsh = Uroven("kolich_popitok=2");
+        obsh.Deystviya_pri_Proigrishe();
+        Komanda("click onClick_Exit_Game");
+        PlayerPrefs.filePath = "PlayerPrefs.txt";
+        Assert.Equal(3, PlayerPrefs.GetInt("kolich_popitok"));
+    }
 }
