@@ -193,4 +193,176 @@ public class Testy
         PlayerPrefs.filePath = "PlayerPrefs.txt";
         Assert.Equal(3, PlayerPrefs.GetInt("kolich_popitok"));
     }
+
+    [Fact]
+    public void Strelba()
+    {
+        var obsh = Uroven();
+        Komanda("1 LeftControl");
+        Komanda("2 LeftControl");
+        Assert.Single(Object.FindObjectsOfType<Pulya>());
+        Komanda("60");
+        Assert.Empty(Object.FindObjectsOfType<Pulya>());   // промах: пуля живёт 1.2 с
+        foreach (var (imya, ochki) in new[] { ("korabl", 30), ("fuel", 80), ("vertolet", 60), ("shar", 60), ("shattle", 100) })
+        {
+            var bilo = obsh.kolich_ochkov;
+            Vperedi(imya, 4);
+            Komanda("1 LeftControl");
+            Assert.Contains("played: svist_puli, vzriv, vzriv_jeltiy", Komanda("10"));
+            Assert.Equal(bilo + ochki, obsh.kolich_ochkov);
+            Assert.Null(GameObject.Find(imya));
+            Assert.Empty(Object.FindObjectsOfType<Pulya>());
+        }
+        Vperedi("bereg_levij", 80);
+        Komanda("1 LeftControl");
+        Assert.Contains("vzriv_jeltiy", Komanda("15"));
+        Assert.Empty(Object.FindObjectsOfType<Pulya>());
+        Assert.NotNull(GameObject.Find("bereg_levij"));
+
+        // Кнопка на экране стреляет, пока нажата.
+        Komanda("click On_Enter_Vistrel");
+        Assert.Contains("svist_puli", Komanda("70"));
+        Komanda("click On_Exit_Vistrel");
+        Komanda("70");
+        Assert.Empty(Object.FindObjectsOfType<Pulya>());
+    }
+
+    [Fact]
+    public void Samolet_za_ochki()
+    {
+        var obsh = Uroven("kolich_ochkov=9980");
+        foreach (var (imya, samoletov) in new[] { ("korabl", 5), ("fuel", 5), ("shar", 6) })
+        {
+            if (imya == "shar") obsh.kolich_ochkov = 19950;
+            Vperedi(imya, 4);
+            Komanda("1 LeftControl");
+            var ekran = Komanda("10");
+            Assert.Contains($"text text_kolich_samoletov: {samoletov}\n", ekran);
+            Assert.Equal(imya != "fuel", ekran.Contains("dobavit_samolet"));
+        }
+    }
+
+    [Fact]
+    public void Bonus()
+    {
+        Uroven();
+        var bonus = Vperedi("samolet_bonus", 1.5f).transform;
+        var ugol = bonus.rotation.eulerAngles.y;
+        Komanda("1");
+        Assert.Equal(3f, bonus.rotation.eulerAngles.y - ugol, 2);
+        var ekran = Komanda("20");
+        Assert.Contains("text text_kolich_samoletov: 5\n", ekran);
+        Assert.Contains("played: dobavit_samolet", ekran);
+        Assert.Null(GameObject.Find("samolet_bonus"));
+    }
+
+    [Fact]
+    public void Tehnika()
+    {
+        Uroven("level=24");   // граница 20: трогаются почти сразу
+        var korabl = GameObject.Find("korabl").transform;
+        var shar = Vperedi("shar", 100, -3).transform;
+        var z = shar.position.z;
+        Komanda("300");
+        Assert.True(korabl.position.z > 21);
+        Assert.Equal(z, shar.position.z);   // дальше 24: спит
+
+        var shattle = GameObject.Find("shattle").transform;
+        var pereskok = false;
+        for (int i = 0; i < 450; i++)
+        {
+            var x = shattle.position.x;
+            Komanda("1");
+            Assert.InRange(shattle.position.x, -26.2f, 26.2f);
+            pereskok |= System.Math.Abs(shattle.position.x - x) > 40;
+        }
+        Assert.True(pereskok);
+
+        // На берегу разворот на 180 градусов.
+        var vint = GameObject.Find("vertolet").transform.GetChild(1);
+        var vint_ugol = vint.rotation;
+        foreach (var imya in new[] { "korabl", "shar", "vertolet", "vertolet_s" })
+        {
+            var t = Vperedi(imya, 30, -5.5f).transform;
+            var ugol = t.rotation.eulerAngles.y;
+            Komanda("1");
+            Assert.Equal(180, (t.rotation.eulerAngles.y - ugol + 360) % 360, 1);
+        }
+        Assert.NotEqual(vint_ugol, vint.rotation);
+
+        Vperedi("shar", -7, -3);
+        Vperedi("korabl", -5, -3);
+        Komanda("1");
+        Assert.Null(GameObject.Find("shar"));
+        Assert.NotNull(GameObject.Find("korabl"));
+
+        Uroven("level=27");   // граница 10: не трогаются никогда
+        Komanda("300");
+        Assert.Equal(20f, GameObject.Find("korabl").transform.position.z);
+    }
+
+    [Fact]
+    public void Vertolet_strelyaet()
+    {
+        var obsh = Uroven();
+        Vperedi("vertolet_s", 12);
+        Vperedi("korabl", 6);
+        Komanda("1");
+        Assert.Single(Object.FindObjectsOfType<Pulya_vert>());
+        Assert.Contains("svist_puli_vert", Komanda("15"));
+        Assert.Equal((30, true), (obsh.kolich_ochkov, GameObject.Find("korabl") == null));
+        Komanda("30");
+        Assert.Null(Samolet);
+    }
+
+    [Fact]
+    public void Avariya_i_proigrish()
+    {
+        Uroven("level=2", "kolich_samoletov=2", "kolich_popitok=5", "kolich_ochkov=70", "kolich_ochkov_max=500");
+        Vperedi("korabl", 1.5f);
+        var ekran = Komanda("2");
+        Assert.Null(Samolet);
+        Assert.Contains("played: vzriv, vzriv_jeltiy", ekran);
+        Assert.DoesNotContain("sound zvuk_samoleta", ekran);
+        Komanda("140");
+        Assert.Null(Samolet);
+        ekran = Komanda("12");
+        Assert.StartsWith("scene 2\n", ekran);
+        Assert.Contains("text text_kolich_samoletov: 1\n", ekran);
+        Assert.Equal((1, 6), (PlayerPrefs.GetInt("kolich_samoletov"), PlayerPrefs.GetInt("kolich_popitok")));
+
+        // Последний самолёт в землю: забег сначала, лучшее и попытки остаются.
+        Samolet.position = new Vector3(6, 0, 0);
+        Komanda("152");
+        Assert.StartsWith("scene 1\n", Komanda("1"));
+        Assert.Equal((1, 0, 4, 0), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("kolich_ochkov"), PlayerPrefs.GetInt("kolich_samoletov"), PlayerPrefs.GetInt("kolich_dobavlennih_samoletov")));
+        Assert.Equal((2, 500, 6), (PlayerPrefs.GetInt("level_max"), PlayerPrefs.GetInt("kolich_ochkov_max"), PlayerPrefs.GetInt("kolich_popitok")));
+    }
+
+    [Fact]
+    public void Finish_urovnya()
+    {
+        Uroven("level=53");
+        Komanda("click OnClick_Zakrit_Panel_Level_Up");   // панель скрыта: кнопка не отвечает
+        Vperedi("finish", 1);
+        var ekran = Komanda("2");
+        Assert.Equal((0f, "scene 53"), (Time.timeScale, ekran[..8]));
+        Assert.Contains("panel panel_Level_Up", ekran);
+        Assert.DoesNotContain("sound zvuk_samoleta", ekran);
+        Komanda("click OnClick_Zakrit_Panel_Level_Up");
+        Assert.StartsWith("scene 54\n", Komanda("1"));
+        Assert.Equal((54, 54, 1), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("level_max"), PlayerPrefs.GetInt("kolich_popitok")));
+    }
+
+    [Fact]
+    public void Vzrivi()
+    {
+        Uroven();
+        Samolet.position = new Vector3(6, 0, 0);
+        Assert.Contains("played: vzriv, vzriv_jeltiy", Komanda("2"));
+        Komanda("95");
+        Assert.Equal(2, Object.FindObjectsOfType<Vzriv>().Length);
+        Komanda("10");
+        Assert.Empty(Object.FindObjectsOfType<Vzriv>());
+    }
 }
