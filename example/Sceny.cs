@@ -90,7 +90,7 @@ public static class Sceny
         obsh.text_level = Tekst("text_level");
         obsh.text_kolich_samoletov = Tekst("text_kolich_samoletov");
         obsh.slider_fuel = Obekt("slider_fuel").AddComponent<Slider>();
-        obsh.slider_fuel.value = 100;
+        (obsh.slider_fuel.maxValue, obsh.slider_fuel.value) = (100, 100);
         obsh.panel_Level_Up = Obekt("panel_Level_Up");
         Knopka("knopka_Level_Up", obsh.panel_Level_Up, obsh.OnClick_Zakrit_Panel_Level_Up);
         obsh.panel_Level_Up.SetActive(false);

@@ -73,7 +73,6 @@ public class Testy
         foreach (var stroka in new[] { "scene 2", "text text_level: 2", "text text_kolich_ochkov: 50", "text text_kolich_samoletov: 2", "slider slider_fuel: 99.97" })
             Assert.Contains(stroka + "\n", ekran);
         Assert.Equal((1, 0, 0), (PlayerPrefs.GetInt("level_max"), PlayerPrefs.GetInt("kolich_ochkov_max"), PlayerPrefs.GetInt("kolich_dobavlennih_samoletov")));
-        Assert.True(PlayerPrefs.HasKey("level_max"));
     }
 
     [Fact]

@@ -40,7 +40,15 @@ namespace UnityEngine.UI
 
     public class Slider : Component
     {
-        public float value;
+        public float minValue, maxValue = 1;
+        float _value;
+
+        // Kept within minValue..maxValue.
+        public float value
+        {
+            get => _value;
+            set => _value = System.Math.Clamp(value, minValue, maxValue);
+        }
     }
 }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 
         // Active scene objects and their components of type T.
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy)
+            Engine.objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.Prepend<Object>(o)).OfType<T>().ToArray();
     }
 
