@@ -29,7 +29,7 @@ namespace UnityEngine
         public static void Boot(Action<int> builder)
         {
             buildScene = builder;
-            (Time.timeScale, closed, quitRequested, time) = (1, false, false, 0);
+            (Time.timeScale, closed, quitRequested, time, sceneToLoad) = (1, false, false, 0, null);
             played.Clear();
             Input.SetKeys();
             Load(0);
@@ -100,7 +100,7 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started)) Send(b, "Update");
             foreach (var c in coroutines.ToList())
             {
-                if (c.owner.gameObject.destroyed || time < c.resumeAt - 1e-4) continue;
+                if (time < c.resumeAt - 1e-4) continue;
                 coroutines.Remove(c);
                 Resume(c.owner, c.routine);
             }
@@ -148,10 +148,8 @@ namespace UnityEngine
             foreach (var b in pair.b.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, message, pair.a);
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Resume(owner, routine);
-
         // Runs to the next yield; WaitForSeconds resumes after that much scaled time, anything else next frame.
-        static void Resume(MonoBehaviour owner, IEnumerator routine)
+        internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
                 coroutines.Add((owner, routine, time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
