@@ -13,7 +13,7 @@ public class Fuel : MonoBehaviour
     void Update()
     {
         // Silencing the source on pause also halts refuelling, since FixedUpdate checks the
-        // volume.
+        // volume; OnTriggerStay turns it back on after the pause.
         if (_obsh_perem.GetComponent<Klass_Obshih_Peremennih>().pause)
         {
             GetComponent<AudioSource>().volume = 0;
@@ -48,10 +48,13 @@ public class Fuel : MonoBehaviour
     void OnTriggerStay ( Collider other )
     {
         // Stops refuelling and its sound once the loss sequence has begun, even while the plane is
-        // still inside.
+        // still inside; otherwise keeps them on while the plane stays inside.
         if (_obsh_perem.GetComponent<Klass_Obshih_Peremennih>().deystviya_pri_proigrishe_nachalis)
         {
             GetComponent<AudioSource>().volume = 0;
+        } else if (other.tag == "Samolet")
+        {
+            GetComponent<AudioSource>().volume = 1;
         }
     }
 

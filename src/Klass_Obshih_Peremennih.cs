@@ -276,10 +276,11 @@ public class Klass_Obshih_Peremennih : MonoBehaviour
         // WaitForSeconds uses scaled time, so the delay stalls if Time.timeScale is 0.
         yield return new WaitForSeconds(3); // задержка перед действиями
 
-        // When no planes are left, the run is reset and starts again at scene 1; otherwise
-        // progress is saved and the current level reloads.
+        // Progress is saved first; when no planes are left, the run is then reset and starts
+        // again at scene 1, otherwise the current level reloads.
         if (kolich_samoletov <= 0)
         {
+            Sohranenie_Parametrov();
             Sbros_vseh_Parametrov ();   // Если игра закончилась, т.е. кончились самолётики, то сбрасываем игровые параметры до их начального значения  в  начале игры 
 
             SceneManager.LoadScene(1);   // Начинаем новую "игру" заново, начиная с самого 1-го уровня

@@ -55,8 +55,7 @@ public class Korabl : MonoBehaviour
 
     void OnTriggerEnter ( Collider other)
     {
-        // Turning on contact with ground reverses travel, because Translate moves along world +z
-        // regardless of rotation.
+        // Turning on contact with ground reverses travel, because Translate moves along the facing.
         if (other.tag == "Zemlya")
         {
             transform.Rotate(0, 180, 0, Space.World);   // Разворачиваем визуально
@@ -86,9 +85,7 @@ public class Korabl : MonoBehaviour
     {
         if (dvijenie_razresheno)
         {
-            // The move is in world space, so the vehicle's rotation changes only how it looks, not
-            // where it goes.
-            transform.Translate(0, 0, skorost_korablya * Time.deltaTime, Space.World);   // Двигаем вперёд
+            transform.Translate(0, 0, skorost_korablya * Time.deltaTime, Space.Self);   // Двигаем вперёд
         }
     }
 

@@ -84,7 +84,7 @@ public class Shar_vozdushniy : MonoBehaviour
     {
         if (dvijenie_razresheno)
         {
-            transform.Translate(0, 0, skorost_korablya * Time.deltaTime, Space.World);   // Двигаем вперёд
+            transform.Translate(0, 0, skorost_korablya * Time.deltaTime, Space.Self);   // Двигаем вперёд
         }
     }
 

@@ -68,7 +68,7 @@ public class Vertolet_S : MonoBehaviour{
 			pulya = Instantiate(pulya_abstr);
 			pulya.transform.position = transform.position;
 			pulya.transform.rotation = transform.rotation;
-			pulya.GetComponent<Rigidbody>().AddRelativeForce(pulya.transform.forward * skorost_puli, ForceMode.VelocityChange);
+			pulya.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * skorost_puli, ForceMode.VelocityChange);
 		}
 	}
 

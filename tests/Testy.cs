@@ -138,7 +138,7 @@ public class Testy
         Vperedi("fuel", 0);
         Komanda("1");
         Komanda("click OnClick_Pause");
-        Assert.DoesNotContain("sound fuel", Komanda("click OnClick_Pusk"));
+        Assert.Contains("sound fuel: 1.00", Komanda("click OnClick_Pusk"));
         Vperedi("fuel", 0, 10);
         Komanda("1");
         Vperedi("fuel", 0);
@@ -260,6 +260,7 @@ public class Testy
     {
         Uroven("level=24");   // граница 20: трогаются почти сразу
         var korabl = GameObject.Find("korabl").transform;
+        korabl.rotation = Quaternion.identity;   // смотрит вперёд по реке
         var shar = Vperedi("shar", 100, -3).transform;
         var z = shar.position.z;
         Komanda("300");
@@ -287,6 +288,9 @@ public class Testy
             Komanda("1");
             Assert.Equal(180, (t.rotation.eulerAngles.y - ugol + 360) % 360, 1);
         }
+        var z_korablya = korabl.position.z;
+        Komanda("10");
+        Assert.True(korabl.position.z < z_korablya - 0.3f);   // после разворота плывёт назад
         Assert.NotEqual(vint_ugol, vint.rotation);
 
         Vperedi("shar", -7, -3);
@@ -304,7 +308,7 @@ public class Testy
     public void Vertolet_strelyaet()
     {
         var obsh = Uroven();
-        Vperedi("vertolet_s", 12);
+        Vperedi("vertolet_s", 12).transform.rotation = Quaternion.Euler(0, 180, 0);   // смотрит на самолёт
         Vperedi("korabl", 6);
         Komanda("1");
         Assert.Single(Object.FindObjectsOfType<Pulya_vert>());
@@ -331,11 +335,12 @@ public class Testy
         Assert.Equal((1, 6), (PlayerPrefs.GetInt("kolich_samoletov"), PlayerPrefs.GetInt("kolich_popitok")));
 
         // Последний самолёт в землю: забег сначала, лучшее и попытки остаются.
+        GameObject.Find("___obshih_peremennih").GetComponent<Klass_Obshih_Peremennih>().kolich_ochkov = 800;
         Samolet.position = new Vector3(6, 0, 0);
         Komanda("152");
         Assert.StartsWith("scene 1\n", Komanda("1"));
         Assert.Equal((1, 0, 4, 0), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("kolich_ochkov"), PlayerPrefs.GetInt("kolich_samoletov"), PlayerPrefs.GetInt("kolich_dobavlennih_samoletov")));
-        Assert.Equal((2, 500, 6), (PlayerPrefs.GetInt("level_max"), PlayerPrefs.GetInt("kolich_ochkov_max"), PlayerPrefs.GetInt("kolich_popitok")));
+        Assert.Equal((2, 800, 7), (PlayerPrefs.GetInt("level_max"), PlayerPrefs.GetInt("kolich_ochkov_max"), PlayerPrefs.GetInt("kolich_popitok")));
     }
 
     [Fact]
