@@ -90,7 +90,7 @@ public class Upravlenie_Samoletom : MonoBehaviour {
 		// accumulating.
 		samolet.transform.rotation = Quaternion.Euler(0, 0, 0);
 		// At full sideways speed 4 the roll is 4 * 9 = 36 degrees, negative when moving right.
-		samolet.transform.Rotate(0, 0, skorot_v_storonu * koefficient_dlya_naklona * -predidushee_napravlenie_v_storonu);
+		samolet.transform.Rotate(0, 0, ugol_naklona_samoleta * -predidushee_napravlenie_v_storonu);
 	}
 
 	void Peremeshenie_Cameri(){
