@@ -42,8 +42,8 @@ public class Pulya_vert : MonoBehaviour
             GameObject vzr = Instantiate(vzriv_abstr);
             vzr.transform.position = transform.position;
 
-            GameObject free = Instantiate(vzriv_jeltiy_abstr);
-            free.transform.position = transform.position;
+            GameObject vzr_jeltiy = Instantiate(vzriv_jeltiy_abstr);
+            vzr_jeltiy.transform.position = transform.position;
 
             switch (other.transform.tag)
             {

@@ -32,11 +32,11 @@ public class Samolet : MonoBehaviour
         {   // столкновение с техникой
 
             // Анимация и эффекты при попадании в технику
-            GameObject vzr_abstr = Instantiate(vzriv_abstr);
-            vzr_abstr.transform.position = transform.position;
+            GameObject vzr = Instantiate(vzriv_abstr);
+            vzr.transform.position = transform.position;
 
-            GameObject free = Instantiate(vzriv_jeltiy_abstr);
-            free.transform.position = transform.position;
+            GameObject vzr_jeltiy = Instantiate(vzriv_jeltiy_abstr);
+            vzr_jeltiy.transform.position = transform.position;
 
             // Only the plane object is destroyed here; the loss handling is not triggered from
             // this method.
@@ -48,11 +48,11 @@ public class Samolet : MonoBehaviour
 
           
             // Анимация и эффекты для самолётика
-            GameObject vzr_abstr = Instantiate(vzriv_abstr);
-            vzr_abstr.transform.position = transform.position;
+            GameObject vzr = Instantiate(vzriv_abstr);
+            vzr.transform.position = transform.position;
 
-            GameObject free = Instantiate(vzriv_jeltiy_abstr);
-            free.transform.position = transform.position;
+            GameObject vzr_jeltiy = Instantiate(vzriv_jeltiy_abstr);
+            vzr_jeltiy.transform.position = transform.position;
 
 
             Destroy(gameObject);     // Уничтожение самого самолёта
