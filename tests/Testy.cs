@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Каждая работа из shared/JOBS.md через сцены примера, как игрок: клавиши, щелчки, экран.
+// Каждая работа игры через сцены примера, как игрок: клавиши, щелчки, экран.
 public class Testy
 {
     static string Start(params string[] prefs)
